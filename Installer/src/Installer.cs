@@ -19,15 +19,13 @@ class Installer {
   static void Shortcut(string path, string target) {
     Type shell = Type.GetTypeFromProgID("WScript.Shell");
     object instance = Activator.CreateInstance(shell);
-    object o;
-    Type t;
-    o = shell.InvokeMember("CreateShortcut", BindingFlags.InvokeMethod, null,
-                           instance, new object[] { path });
-    t = o.GetType();
-    t.InvokeMember("TargetPath", BindingFlags.SetProperty, null, o, new object[] { target });
-    t.InvokeMember("WorkingDirectory", BindingFlags.SetProperty, null, o,
-                   new object[] { Path.GetDirectoryName(target) });
-    t.InvokeMember("Save", BindingFlags.InvokeMethod, null, o, null);
+    object link = shell.InvokeMember("CreateShortcut", BindingFlags.InvokeMethod, null,
+                                     instance, new object[] { path });
+    Type linkType = link.GetType();
+    linkType.InvokeMember("TargetPath", BindingFlags.SetProperty, null, link, new object[] { target });
+    linkType.InvokeMember("WorkingDirectory", BindingFlags.SetProperty, null, link,
+                          new object[] { Path.GetDirectoryName(target) });
+    linkType.InvokeMember("Save", BindingFlags.InvokeMethod, null, link, null);
   }
 
   /// <summary>
