@@ -55,9 +55,9 @@ class Pitline
             // lookup to fail as usual.
             AppDomain.CurrentDomain.AssemblyResolve += delegate (object s, ResolveEventArgs e)
             {
-                string n = new AssemblyName(e.Name).Name;
-                return n == "Microsoft.Web.WebView2.Core" || n == "Microsoft.Web.WebView2.WinForms"
-                    ? Assembly.LoadFrom(Path.Combine(lib, n + ".dll"))
+                string name = new AssemblyName(e.Name).Name;
+                return name == "Microsoft.Web.WebView2.Core" || name == "Microsoft.Web.WebView2.WinForms"
+                    ? Assembly.LoadFrom(Path.Combine(lib, name + ".dll"))
                     : null;
             };
             Run();
@@ -112,9 +112,9 @@ class Pitline
                 view.CoreWebView2.SetVirtualHostNameToFolderMapping("pitline.local", content, CoreWebView2HostResourceAccessKind.DenyCors);
                 view.CoreWebView2.Navigate("https://pitline.local/index.html");
             }
-            catch (Exception f)
+            catch (Exception ex)
             {
-                MessageBox.Show("Uygulama açılmadı. Microsoft Edge WebView2 Runtime kurulu olduğundan emin olun.\n\n" + f.Message, "Pitline", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Uygulama açılmadı. Microsoft Edge WebView2 Runtime kurulu olduğundan emin olun.\n\n" + ex.Message, "Pitline", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
